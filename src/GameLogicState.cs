@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Xml.Schema;
 using UnityEngine.SceneManagement;
-using UnityStandardAssets.Utility;
 
 /// <summary>
 /// Scene-wide state machine for the tree, saw and hook. It is driven entirely by ActionsManager

@@ -97,6 +97,17 @@ public class MenuController : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Called by the steering menu's buttons: saves the picked type, then shows the level list in
+	/// place of the steering menu.
+	/// </summary>
+	public void OnSteeringButtonClick(int steeringType)
+	{
+		PlayerPrefs.SetInt("SteeringType", steeringType);
+		SelectSteeringMenu.SetActive(false);
+		levelsMenu.SetActive(true);
+	}
+
 	void SetActiveEarButtons(bool isActive)
 	{
 		for(int i = 0; i < EarnButtons.Length;i ++)

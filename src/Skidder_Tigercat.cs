@@ -363,6 +363,50 @@ public class PartAlwaysLookOneDirection {
 }
 
 /// <summary>
+/// One saw blade. While it is on, UpdateBlade turns the blade about its axis each frame; a cut tree
+/// is carried on bladeParent.
+/// </summary>
+[System.Serializable]
+public class RotatingPart {
+    public string bladeName;
+    public Transform bladeParent;
+    public Transform blade;
+    public float speed;
+    public MovingPart.axisOfRotation axis;
+
+    bool isOn;
+
+    public void TurnOnBlade()
+    {
+        isOn = true;
+    }
+
+    public void TurnOffBlade()
+    {
+        isOn = false;
+    }
+
+    public void UpdateBlade()
+    {
+        if (isOn)
+        {
+            switch (axis)
+            {
+                case MovingPart.axisOfRotation.axis_x:
+                    blade.Rotate (new Vector3(1, 0, 0), speed * Time.deltaTime);
+                    break;
+                case MovingPart.axisOfRotation.axis_y:
+                    blade.Rotate (new Vector3(0, 1, 0), speed * Time.deltaTime);
+                    break;
+                case MovingPart.axisOfRotation.axis_z:
+                    blade.Rotate (new Vector3(0, 0, 1), speed * Time.deltaTime);
+                    break;
+            }
+        }
+    }
+}
+
+/// <summary>
 /// Drives one machine: moving parts, then pistons, look-at parts and blades, in that order each
 /// frame, so the dependent pieces follow the moved parts.
 /// </summary>
