@@ -7,9 +7,11 @@ using UnityEngine.UI;
 
 static class Build
 {
+    // Objects under a Canvas get a RectTransform, as UI objects do.
     public static GameObject Obj(string name, GameObject parent = null, bool active = true, string tag = "Untagged", float x = 0, float y = 0, float z = 0)
     {
-        var go = new GameObject(name) { tag = tag };
+        bool ui = name == "Canvas" || (parent != null && parent.transform is RectTransform);
+        var go = new GameObject(name, ui ? new[] { typeof(RectTransform) } : new Type[0]) { tag = tag };
         if (parent != null)
         {
             go.transform.parent = parent.transform;

@@ -102,13 +102,14 @@ static class GameScene
         machine.parts.Add(Part(crane, "Crane", MovingPart.axisOfRotation.axis_y, "LeftHorizontal", 90));
         machine.parts.Add(Part(grabArm, "Grab", MovingPart.axisOfRotation.axis_x, "LeftVertical", 45));
         machine.parts.Add(Part(Obj("Clamps", sawParent), "Clamps", MovingPart.axisOfRotation.axis_x, "RightVertical", 30));
+        machine.parts.Add(Part(Obj("SawRotator", sawHead), "Rotator", MovingPart.axisOfRotation.axis_y, "RightHorizontal", 90));
         machine.blades.Add(new RotatingPart { bladeName = "Saw", bladeParent = sawParent.transform, blade = Obj("Blade", sawHead).transform, speed = 720, axis = MovingPart.axisOfRotation.axis_z });
 
         Transform pistonBase = Obj("PistonBase", body, y: 1).transform;
-        Transform pistonEnd = Obj("PistonEnd", crane, z: 2).transform;
+        Transform pistonEnd = Obj("PistonEnd", crane, x: 2).transform;
         LineRenderer line = Obj("PistonLine", body).AddComponent<LineRenderer>();
         machine.pistons.Add(new Piston { pistonName = "CranePiston", part = Obj("Piston", body).transform, pos1 = pistonBase, pos2 = pistonEnd, updatePistonSize = true, activePistonParts = new List<ActivePistonPart> { new ActivePistonPart { line = line, pos1 = pistonBase, pos2 = pistonEnd } } });
-        machine.oneDirectionParts.Add(new PartAlwaysLookOneDirection { part = Obj("Cabin", body, y: 1).transform, objectToLook = Obj("CabinTarget", body, y: 3, z: 5).transform, copy_pos_y = true });
+        machine.oneDirectionParts.Add(new PartAlwaysLookOneDirection { part = Obj("Cabin", body, y: 1).transform, objectToLook = Obj("CabinTarget", body, x: 5, y: 3, z: 5).transform, copy_pos_y = true });
         return body;
     }
 

@@ -1,6 +1,5 @@
 // The menu and loading scenes, built with the project's classes and the values their inspectors
 // would hold.
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
@@ -23,7 +22,9 @@ static class MenuScenes
 
     public static void Menu()
     {
-        Obj("MainCamera", tag: "MainCamera", z: -10).AddComponent<Camera>();
+        GameObject mainCamera = Obj("MainCamera", tag: "MainCamera", z: -10);
+        mainCamera.AddComponent<Camera>();
+        mainCamera.AddComponent<Screenshoter>();
         GameLogicState state = Obj("GameLogicState").AddComponent<GameLogicState>();
         state.locations = new[] { "Pine Forest", "Birch Valley", "Northern Taiga" };
         state.image = new[] { new Sprite("PineForest", 512, 256), new Sprite("BirchValley", 512, 256), new Sprite("NorthernTaiga", 512, 256) };
@@ -35,6 +36,7 @@ static class MenuScenes
 
         GameObject start = Obj("StartMenu", canvas);
         menu.StartMenuButton = Btn("Start", start, menu.OnStartMenuButtonClick, "START");
+        menu.StartMenuButton.gameObject.AddComponent<ScreenRatioScaler>().percentages = 25;
         Btn("Locations", start, menu.ShowSelectLocationMenu, "LOCATIONS");
         Btn("Steering", start, menu.ShowChooseSteeringMenu, "STEERING");
         Btn("Garage", start, menu.ShowGarageMenu, "GARAGE");
@@ -109,6 +111,8 @@ static class MenuScenes
         GameObject list = Obj(name, canvas, false);
         SelectRaceMenu races = list.AddComponent<SelectRaceMenu>();
         races.mapImage = Img(name + "Map", list);
+        races.mapImage.sprite = new Sprite(name + "Map", 512, 256);
+        races.mapImage.gameObject.AddComponent<GetImageSize>().image = races.mapImage;
         races.selectRaceButtonsContainer = Obj(name + "Races", list).transform;
         for (int i = 0; i < 3; i++)
         {

@@ -78,7 +78,8 @@ static class Program
                 }
                 else
                 {
-                    Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", parent " + (go.transform.parent != null ? go.transform.parent.name : "-") + ", position " + go.transform.position + ", rotation " + go.transform.eulerAngles + ", scale " + go.transform.localScale + "; " + string.Join(", ", go.GetComponents<Component>().Skip(1).Select(Describe)));
+                    RectTransform rect = go.transform as RectTransform;
+                    Console.WriteLine(go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", parent " + (go.transform.parent != null ? go.transform.parent.name : "-") + ", position " + go.transform.position + ", rotation " + go.transform.eulerAngles + ", scale " + go.transform.localScale + (rect != null ? ", size " + rect.sizeDelta.x + " x " + rect.sizeDelta.y : "") + "; " + string.Join(", ", go.GetComponents<Component>().Skip(1).Select(Describe)));
                 }
                 break;
             default:
@@ -142,6 +143,10 @@ static class Program
     // The screen: each active object that shows text, a button, an image or a slider.
     static void Look()
     {
+        if (Time.timeScale == 0)
+        {
+            Console.WriteLine("(game paused)");
+        }
         foreach (GameObject go in Engine.Walk().Where(go => go.activeInHierarchy))
         {
             var shown = go.GetComponents<Component>().Select(c =>
@@ -158,6 +163,14 @@ static class Program
 
     static string Describe(Component c)
     {
+        if (c is Text text)
+        {
+            return "Text \"" + text.text + "\"";
+        }
+        if (c is LineRenderer line)
+        {
+            return "LineRenderer " + string.Join(" to ", line.positions);
+        }
         Behaviour behaviour = c as Behaviour;
         Rigidbody body = c as Rigidbody;
         return c.GetType().Name + (behaviour != null && !behaviour.enabled ? " off" : "") + (body != null ? (body.isKinematic ? " kinematic" : " free") + (body.useGravity ? " gravity" : "") : "");

@@ -279,13 +279,13 @@ public class GUIManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Wraps to level 0 only when currentLevel+1 exceeds the mission count. The saved OpenedLevels
+	/// Wraps to level 0 when currentLevel+1 reaches the mission count. The saved OpenedLevels
 	/// value only ever grows, so replaying an old level never relocks later ones.
 	/// </summary>
 	public void NextMission()
 	{
 		ResumeGame();
-		if(GameLogicState.Instance.currentLevel+1 > MultiMissionController.Instance.missions.Length)
+		if(GameLogicState.Instance.currentLevel+1 >= MultiMissionController.Instance.missions.Length)
 		{
 			GameLogicState.Instance.currentLevel = 0;
 		}

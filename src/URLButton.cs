@@ -19,9 +19,10 @@ public class URLButton : MonoBehaviour
     
 	void SetCompanyName ()
 	{ 
-        // Only the first 15 characters of the bundle identifier are compared. If no case matches,
+        // The publisher prefix is the bundle identifier up to its second dot. If no case matches,
         // companyName keeps its earlier value, which is null on the first call.
-        switch (bundle.Substring(0,15))
+        int prefixEnd = bundle.IndexOf('.', bundle.IndexOf('.') + 1);
+        switch (prefixEnd < 0 ? bundle : bundle.Substring(0, prefixEnd))
         {    
             case "com.evrotro":
                 companyName = "Contoso+Apps";
