@@ -173,6 +173,7 @@ static class Program
         }
         Behaviour behaviour = c as Behaviour;
         Rigidbody body = c as Rigidbody;
-        return c.GetType().Name + (behaviour != null && !behaviour.enabled ? " off" : "") + (body != null ? (body.isKinematic ? " kinematic" : " free") + (body.useGravity ? " gravity" : "") : "");
+        Transform target = c is RCCCarCamera follow ? follow.playerCar : c is RCCCameraOrbit orbit ? orbit.target : null;
+        return c.GetType().Name + (behaviour != null && !behaviour.enabled ? " off" : "") + (body != null ? (body.isKinematic ? " kinematic" : " free") + (body.useGravity ? " gravity" : "") : "") + (target != null ? " on " + target.name : "");
     }
 }
