@@ -24,7 +24,14 @@ static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            try
+            {
+                Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("bad arguments: " + line);
+            }
             Engine.Frame();
         }
     }
@@ -60,7 +67,13 @@ static class Program
                 break;
             case "enter":
             case "exit":
-                Contact(go, Engine.Find(words[2]), words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit");
+                GameObject other = Engine.Find(words[2]);
+                if (other == null)
+                {
+                    Console.WriteLine("no object " + words[2]);
+                    break;
+                }
+                Contact(go, other, words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit");
                 break;
             case "wait":
                 for (int i = (int)Math.Round(Number(words[1]) * 30); i > 0; i--)
@@ -109,10 +122,10 @@ static class Program
     static void Contact(GameObject a, GameObject b, string message)
     {
         Collider ca = a.GetComponent<Collider>();
-        Collider cb = b != null ? b.GetComponent<Collider>() : null;
+        Collider cb = b.GetComponent<Collider>();
         if (ca == null || cb == null || !ca.isActiveAndEnabled || !cb.isActiveAndEnabled)
         {
-            Console.WriteLine("no contact between " + a.name + " and " + (b != null ? b.name : "nothing"));
+            Console.WriteLine("no contact between " + a.name + " and " + b.name);
             return;
         }
         foreach (MonoBehaviour mb in a.GetComponents<MonoBehaviour>())
