@@ -124,7 +124,6 @@ namespace UnityEngine
             {
                 if (operation.progress >= 0.9f)
                 {
-                    operation.isDone = true;
                     operation.progress = 1f;
                     loads.Remove(operation);
                     sceneToLoad = operation.scene;
