@@ -28,7 +28,7 @@ static class Program
             {
                 Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
             {
                 Console.WriteLine("bad arguments: " + line);
             }
