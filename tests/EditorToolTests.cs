@@ -13,6 +13,20 @@ public class EditorToolTests
     }
 
     [Fact]
+    public void ScreenshotWritesTheFileUnderAssets()
+    {
+        string folder = Directory.CreateTempSubdirectory("forestry").FullName;
+        Game.Run("menu MainCamera Screenshot", folder: folder);
+        Assert.True(File.Exists(Path.Combine(folder, "Assets", "Screenshots", "Screenshot.png")));
+    }
+
+    [Fact]
+    public void GetImagePrintsTheSpriteSize()
+    {
+        Assert.Contains("Image W: 512 H: 256", Game.Run("menu RaceList0Map Get image"));
+    }
+
+    [Fact]
     public void ApplyScaleSizesTheElementByScreenPercentage()
     {
         Assert.Contains("size 320 x 180", Game.Run("menu Start ApplyScale;look Start"));
