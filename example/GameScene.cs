@@ -25,7 +25,7 @@ static class GameScene
         cars.cars = new List<Car> { new Car { carType = CarManager.CarType.Skidder_Tigercat_635G, car = skidder }, new Car { carType = CarManager.CarType.Track, car = track } };
         cars.currentCarSelected = CarManager.CarType.Skidder_Tigercat_635G;
 
-        // Mission 0: fell a tree.
+        // Mission 0: fell two trees, a step each.
         TreeScaling forest = Obj("Forest", active: false).AddComponent<TreeScaling>();
         Tree("Tree1", forest.gameObject, 0, 20);
         Tree("Tree2", forest.gameObject, 6, 20);
@@ -57,7 +57,8 @@ static class GameScene
         GameObject missions = Obj("Missions");
         missions.AddComponent<MultiMissionController>();
         Mission(missions, "Mission0", CarManager.CarType.Skidder_Tigercat_635G, 0, forest.gameObject);
-        Step("M0Cut", missions, MissionStep.MissionType.CutTrees);
+        Step("M0Cut1", missions, MissionStep.MissionType.CutTrees);
+        Step("M0Cut2", missions, MissionStep.MissionType.CutTrees);
         Mission(missions, "Mission1", CarManager.CarType.Skidder_Tigercat_635G, 100, logArea);
         Step("M1Grab", missions, MissionStep.MissionType.GrabLog).onFinishTurnOn = new[] { dropZone };
         Step("M1Fill", missions, MissionStep.MissionType.FillZone).zoneName = "Truck";
@@ -69,7 +70,7 @@ static class GameScene
         TextManager texts = Obj("TextManager").AddComponent<TextManager>();
         Serialized(texts, "missionText", new[]
         {
-            new TextList { textPart = new[] { "Drive to the forest.", "Fell one tree with the saw head." } },
+            new TextList { textPart = new[] { "Drive to the forest.", "Fell two trees with the saw head." } },
             new TextList { textPart = new[] { "Hook a log with the grab arm.", "Drop it in the truck zone.", "Logs on the pile can be grabbed too." } },
             new TextList { textPart = new[] { "Take the track machine", "to the finish point." } }
         });
@@ -148,7 +149,7 @@ static class GameScene
     {
         Mission mission = Obj(name, missions).AddComponent<Mission>();
         mission.carForMission = car;
-        mission.carStartPosition = Obj(name + "Start", x: x).transform;
+        mission.carStartPosition = Obj(name + "Start", mission.gameObject, x: x).transform;
         mission.objectsToEnable.AddRange(objectsToEnable);
     }
 

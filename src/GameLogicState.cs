@@ -171,7 +171,7 @@ public class GameLogicState : MonoBehaviour
 			sawState[sawName] = true;
 		}
 
-		// A single flag is shared by all saws, so turning off any one saw clears it.
+		// A single flag is shared by all saws; it stays set while any saw is on.
 		isSawRotating = true;
 		
 		// add tree to blade parent
@@ -202,7 +202,7 @@ public class GameLogicState : MonoBehaviour
 			sawState[sawName] = false;
 		}
 
-		isSawRotating = false;
+		isSawRotating = sawState.ContainsValue(true);
 	}
 
 	void carPartStateIsMin(string partName, Transform part)
@@ -255,9 +255,9 @@ public class GameLogicState : MonoBehaviour
 			carPartState[partName] = true;
 		}
 		
-		// Reaching the maximum hooks a log that is not yet hooked. It attaches to
+		// Reaching the maximum hooks a log in the hook zone that is not yet hooked. It attaches to
 		// hookedTreePosition if one is set, otherwise to the moving part.
-		if (tree != null && tree.GetComponent<LogLogic>() && !isTreeHooked)
+		if (tree != null && tree.GetComponent<LogLogic>() && !isTreeHooked && isTreeInHookZone)
 		{
 			Transform transform = CarManager.Instance.GetCarByType(CarManager.Instance.currentCarSelected).GetComponent<Skidder_Tigercat>().hookedTreePosition;
 			if (transform)
@@ -360,8 +360,11 @@ public class GameLogicState : MonoBehaviour
 		{
 			rb.useGravity = false;
 			rb.isKinematic = true;
-			// Clears the reference even if another tree was assigned during the wait.
-			tree = null;
+			// Clears the reference only if no other tree was assigned during the wait.
+			if (tree == log)
+			{
+				tree = null;
+			}
 		}
 	}
 	

@@ -37,8 +37,8 @@ public class Mission : MonoBehaviour
             obj.SetActive(false);
         }
 
-        // An empty array is filled from direct children in hierarchy order. A child without
-        // MissionStep leaves a null entry.
+        // An empty array is filled from direct children in hierarchy order. Children without a
+        // MissionStep are left out.
         if(missionSteps.Length == 0)
         {
             missionSteps = new MissionStep[transform.childCount];
@@ -47,6 +47,7 @@ public class Mission : MonoBehaviour
             {
                 missionSteps[i] = transform.GetChild(i).GetComponent<MissionStep>();
             }
+            missionSteps = System.Array.FindAll(missionSteps, step => step != null);
         }
 
         GUIManager.Instance.ShowMissionDescription();

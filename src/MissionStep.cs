@@ -57,8 +57,8 @@ public class MissionStep : MonoBehaviour
                     }
                 }
 
-                // The next step is activated here, before this one clears isActive.
-                mission.MissionProgress();
+                // The next step is activated on the next frame, so it does not count this event too.
+                mission.Invoke("MissionProgress", 0);
                 this.isActive = false;
             }
         }

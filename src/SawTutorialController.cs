@@ -51,16 +51,14 @@ public class SawTutorialController : MonoBehaviour {
 
     private void OnDisable()
     {
-       if(isTutorial())
-        {
-            ActionsManager.NearTheTree -= NearTheTree;
-            ActionsManager.ChangeModeToWork -= WorkingModeActivate;
-            ActionsManager.ChangeCamera -= CameraWasChanged;
-            ActionsManager.TreeWasGrbbedInTutorialMode -= TreeWasGrabed;
-            ActionsManager.PlayerOnSawTutorialMode -= PlayerUseSaw;
-            ActionsManager.ClampsWasRelesed -= TreeWasUnhooked;
-            ActionsManager.TreeFallAfterCutting -= HideTutorial;
-        }
+        // Detached whether or not the tutorial has been finished since enable.
+        ActionsManager.NearTheTree -= NearTheTree;
+        ActionsManager.ChangeModeToWork -= WorkingModeActivate;
+        ActionsManager.ChangeCamera -= CameraWasChanged;
+        ActionsManager.TreeWasGrbbedInTutorialMode -= TreeWasGrabed;
+        ActionsManager.PlayerOnSawTutorialMode -= PlayerUseSaw;
+        ActionsManager.ClampsWasRelesed -= TreeWasUnhooked;
+        ActionsManager.TreeFallAfterCutting -= HideTutorial;
     }
 
     // машина рядом с деревом

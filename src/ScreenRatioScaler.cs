@@ -19,6 +19,8 @@ public class ScreenRatioScaler : MonoBehaviour {
 	{
 		Debug.Log(Screen.width);
 		sizes  = GetComponent<RectTransform>();
-		sizes.sizeDelta = new Vector2( Screen.width/100f*percentages, Screen.height/100f*percentages);
+		// Both dimensions are the percentage of the chosen screen side.
+		float side = screenSide == ScaleBy.ScreenWidth ? Screen.width : Screen.height;
+		sizes.sizeDelta = new Vector2( side/100f*percentages, side/100f*percentages);
 	}
 }

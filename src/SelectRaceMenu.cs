@@ -37,6 +37,7 @@ public class SelectRaceMenu : MonoBehaviour
 			if(i <= maxAllowed)
 			{
 				
+				elements[i].GetComponent<Button>().interactable = true;
 				elements[i].transform.GetChild(1).GetChild(0).GetComponent<Image>().color = Color.white;
 				elements[i].transform.GetChild(2).gameObject.SetActive(false);
 			}

@@ -232,9 +232,8 @@ public class Piston {
             LineRenderer line = part.GetComponent<LineRenderer>();
             if (updatePistonSize)
             {
-                // Length uses only the x distance between the ends, so it is correct only when the
-                // piston runs along world x. For example, ends at x=1 and x=4 give a scale of 3.
-                float dist = Mathf.Abs (pos1.position.x - pos2.position.x );
+                // Length is the distance between the two ends.
+                float dist = Vector3.Distance (pos1.position, pos2.position);
                 part.localScale = new Vector3 (dist, part.localScale.y, part.localScale.z);
                 // The piston is centred between its two ends, then aimed at pos2.
                 part.position = (pos1.position + pos2.position) / 2;

@@ -29,7 +29,7 @@ public class EditorToolTests
     [Fact]
     public void ApplyScaleSizesTheElementByScreenPercentage()
     {
-        Assert.Contains("size 320 x 180", Game.Run("menu Start ApplyScale;look Start"));
+        Assert.Contains("size 320 x 320", Game.Run("menu Start ApplyScale;look Start"));
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class MachineTests
     [Fact]
     public void JoysticksTurnPartsPistonsAndLookAtPartsFollow()
     {
-        string output = Game.Run(Work(0) + "look;drag RightJoystick 0 0.4;wait 0.2;look Clamps;drag RightJoystick 0 0.6;wait 0.2;look Clamps;drag RightJoystick 1 0;wait 0.2;look SawRotator;move Skidder 3 0 0;look PistonLine;look Cabin", Game.Prefs("2"));
+        string output = Game.Run(Work(0) + "look;drag RightJoystick 0 0.4;wait 0.2;look Clamps;drag RightJoystick 0 0.6;wait 0.2;look Clamps;drag RightJoystick 1 0;wait 0.2;look SawRotator;move Skidder 3 0 0;look PistonLine;look Cabin;look Piston", Game.Prefs("2"));
         string[] clamps = Game.Lines(output, "Clamps:");
         Assert.Contains("rotation (0.00, 0.00, 0.00)", clamps[0]);
         Assert.Contains("rotation (14.40, 0.00, 0.00)", clamps[1]);
@@ -22,6 +22,7 @@ public class MachineTests
         Assert.Contains("RightJoystickUp:", output);
         Assert.Contains("LineRenderer (3.00, 1.00, 0.00) to (5.00, 2.00, 0.00)", output);
         Assert.Contains("Cabin: active, parent Skidder, position (3.00, 1.00, 0.00), rotation (0.00, 45.00, 0.00)", output);
+        Assert.Contains("scale (2.24, 1.00, 1.00)", Game.Lines(output, "Piston:")[0]);
     }
 
     [Fact]
@@ -61,7 +62,8 @@ public class MachineTests
         Assert.Contains("Rigidbody free gravity", tree[2]);
         Assert.Contains("no object Tree1", output);
         Assert.Contains("Log(Clone): active", output);
-        Assert.Contains("Mission complited", output);
+        Assert.Contains("Current mission step: 1", output);
+        Assert.DoesNotContain("Mission complited", output);
     }
 
     [Fact]
@@ -74,6 +76,14 @@ public class MachineTests
         Assert.Contains("parent -", log[1]);
         Assert.Contains("Rigidbody free gravity", log[1]);
         Assert.Contains("Rigidbody kinematic,", log[2]);
+    }
+
+    [Fact]
+    public void ArmLimitLeavesALogOutsideTheHookZone()
+    {
+        string output = Game.Run(Work(1) + "enter Log2 PileZone;drag LeftJoystick 0 1;wait 0.6;look Log2", Game.Prefs("2"));
+        Assert.Contains("Log2: active, parent LogArea", output);
+        Assert.DoesNotContain("Tree was hooked", output);
     }
 
     [Fact]
@@ -115,7 +125,7 @@ public class MachineTests
     public void SawTutorialStepsThroughFellingOnce()
     {
         string folder = Directory.CreateTempSubdirectory("forestry").FullName;
-        string output = Game.Run("click Start;click Level0;wait 1;click MissionNext;click MissionNext;look TutorialText;move Skidder 0 0 12;look TutorialText;click ModeSwitcher;look TutorialText;click CameraButton;look TutorialText;enter SawHead Tree1;drag RightJoystick 0 1;wait 0.5;look TutorialText;click SawButton;look TutorialText;drag RightJoystick 0 -1;wait 0.5;look TutorialText;enter Tree1Foot Ground;wait 2;look TutorialText", Game.Prefs("0", false), folder);
+        string output = Game.Run("click Start;click Level0;wait 1;click MissionNext;click MissionNext;look TutorialText;move Skidder 0 0 12;look TutorialText;click ModeSwitcher;look TutorialText;click CameraButton;look TutorialText;enter SawHead Tree1;drag RightJoystick 0 1;wait 0.5;look TutorialText;click SawButton;look TutorialText;drag RightJoystick 0 -1;wait 0.5;look TutorialText;enter Tree1Foot Ground;wait 2;look TutorialText;click PauseButton;click Restart;wait 0.2;click MissionNext;click MissionNext;click ModeSwitcher;enter SawHead Tree1;drag RightJoystick 0 1;wait 0.5;drag RightJoystick 0 -1;wait 0.5", Game.Prefs("0", false), folder);
         string[] texts = Game.Lines(output, "TutorialText:").Select(l => l.Substring(l.IndexOf("Text \""))).ToArray();
         Assert.Equal(new[] { "Drive up to a tree", "Switch to work mode", "Change the camera", "Close the clamps on the tree", "Turn the saw on", "Open the clamps", "" }, texts.Take(6).Concat(texts.Skip(7)).Select(t => t.Substring(6, t.Length - 7)));
         Assert.Contains("tutorial_saw=1", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")));

@@ -63,6 +63,13 @@ public class MenuTests
     }
 
     [Fact]
+    public void RaceListOpensRacesUnlockedSinceItWasShown()
+    {
+        string output = Game.Run("click Locations;click Location2;click RaceList2Back;click Start;click LevelsBack;click Locations;click Location2;click RaceList2Race1;wait 1;look MissionText", Game.Prefs("2"));
+        Assert.Contains("Text \"Hook a log with the grab arm.\"", output);
+    }
+
+    [Fact]
     public void LoadingSliderFollowsProgressThenTheGameStarts()
     {
         string output = Game.Run("click Start;click Level2;look;look;look;look;wait 1;look MissionText", Game.Prefs("2"));
