@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Xml.Schema;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -259,17 +258,17 @@ public class GameLogicState : MonoBehaviour
 		// hookedTreePosition if one is set, otherwise to the moving part.
 		if (tree != null && tree.GetComponent<LogLogic>() && !isTreeHooked && isTreeInHookZone)
 		{
-			Transform transform = CarManager.Instance.GetCarByType(CarManager.Instance.currentCarSelected).GetComponent<Skidder_Tigercat>().hookedTreePosition;
-			if (transform)
+			Transform hookPoint = CarManager.Instance.GetCarByType(CarManager.Instance.currentCarSelected).GetComponent<Skidder_Tigercat>().hookedTreePosition;
+			if (hookPoint)
 			{
-				tree.parent = transform;
+				tree.parent = hookPoint;
 			}
 			else
 			{
 				tree.parent = part;
 			}
 			// Raised after parenting. treeWasHooked then sets isTreeHooked and re-stores the tree.
-			ActionsManager.TreeWasHooked(tree.transform);
+			ActionsManager.TreeWasHooked(tree);
 			
 		}
 		else
@@ -344,7 +343,7 @@ public class GameLogicState : MonoBehaviour
 	void treeIsFalling(Transform tree)
 	{
 		// The cut tree is replaced by a log prefab at the same pose.
-		Instantiate(logPrefub, tree.transform.position, tree.rotation);
+		Instantiate(logPrefub, tree.position, tree.rotation);
 		Destroy(tree.gameObject);
 	}
 
