@@ -46,13 +46,11 @@ public class MovingPart
         }
         axisValue = CnControls.CnInputManager.GetAxis (InputAxesName);
         
-        float angle1 = 0;
-        float angle2 = 0;
+        float deltaToMin = 0;
+        float deltaToMax = 0;
         // Input below half deflection in either direction is ignored. For example, 0.4 does
         // nothing, while 0.6 rotates at 0.6×speedAngle degrees per second.
         float conditionJoyToActiveMin = 0.5f;
-        // This value is computed but not used by the shown code.
-        float conditionOnlyMaxAngle = Mathf.DeltaAngle(maxAngle, minAngle);
         
         if (axisValue != 0)
         {
@@ -61,12 +59,12 @@ public class MovingPart
                 switch (current_axis)
                 {
                     case axisOfRotation.axis_x:
-                        angle1 = Mathf.DeltaAngle(part.localRotation.eulerAngles.x, minAngle); // close to min angle
-                        angle2 = Mathf.DeltaAngle(part.localRotation.eulerAngles.x, maxAngle); // close to max angle 
+                        deltaToMin = Mathf.DeltaAngle(part.localRotation.eulerAngles.x, minAngle); // close to min angle
+                        deltaToMax = Mathf.DeltaAngle(part.localRotation.eulerAngles.x, maxAngle); // close to max angle 
                         // The maximum is checked only while pushing positive and the minimum only
                         // while pushing negative, so the part can always move back away from a
                         // limit.
-                        if (axisValue > 0 && isLimited && angle2 < limitCondition && angle2 > -limitCondition)
+                        if (axisValue > 0 && isLimited && deltaToMax < limitCondition && deltaToMax > -limitCondition)
                         {
                             // The event fires only when the angle differs from the limit. Once
                             // snapped, holding the stick does not refire it each frame, unless
@@ -79,7 +77,7 @@ public class MovingPart
                                     ActionsManager.OnAngleMax(PartName, part);
                                 }
                             }		
-                        }else if(axisValue < 0 && isLimited && angle1 < limitCondition && angle1 > - limitCondition)
+                        }else if(axisValue < 0 && isLimited && deltaToMin < limitCondition && deltaToMin > - limitCondition)
                             {
                                 if (part.localEulerAngles.x != minAngle)
                                 {
@@ -98,9 +96,9 @@ public class MovingPart
                         break;
                     case axisOfRotation.axis_y:
                         
-                        angle1 = Mathf.DeltaAngle(part.localRotation.eulerAngles.y, minAngle);
-                        angle2 = Mathf.DeltaAngle(part.localRotation.eulerAngles.y, maxAngle);
-                        if (axisValue > 0 && isLimited && angle2 < limitCondition && angle2 > -limitCondition)
+                        deltaToMin = Mathf.DeltaAngle(part.localRotation.eulerAngles.y, minAngle);
+                        deltaToMax = Mathf.DeltaAngle(part.localRotation.eulerAngles.y, maxAngle);
+                        if (axisValue > 0 && isLimited && deltaToMax < limitCondition && deltaToMax > -limitCondition)
                         {
                             if (part.localEulerAngles.y != maxAngle)
                             {
@@ -112,7 +110,7 @@ public class MovingPart
                             }
                         }
                         else
-                        if (axisValue < 0 && isLimited && angle1 < limitCondition && angle1 > -limitCondition)
+                        if (axisValue < 0 && isLimited && deltaToMin < limitCondition && deltaToMin > -limitCondition)
                         {
                             if (part.localEulerAngles.y != minAngle)
                             {
@@ -134,9 +132,9 @@ public class MovingPart
                         // still happens around z.
                         if (part.localRotation.eulerAngles.z == 0)
                         {
-                              angle1 = Mathf.DeltaAngle(part.localRotation.eulerAngles.y, minAngle);
-                              angle2 = Mathf.DeltaAngle(part.localRotation.eulerAngles.y, maxAngle);
-                              if (axisValue > 0 && isLimited && angle2 < limitCondition && angle2 > -limitCondition)
+                              deltaToMin = Mathf.DeltaAngle(part.localRotation.eulerAngles.y, minAngle);
+                              deltaToMax = Mathf.DeltaAngle(part.localRotation.eulerAngles.y, maxAngle);
+                              if (axisValue > 0 && isLimited && deltaToMax < limitCondition && deltaToMax > -limitCondition)
                               {
                                   if (part.localEulerAngles.y != maxAngle)
                                   {
@@ -148,7 +146,7 @@ public class MovingPart
                                   }
                               }
                               else
-                              if (axisValue < 0 && isLimited && angle1 < limitCondition && angle1 > -limitCondition)
+                              if (axisValue < 0 && isLimited && deltaToMin < limitCondition && deltaToMin > -limitCondition)
                               {
                                   if (part.localEulerAngles.y != minAngle)
                                   {
@@ -167,9 +165,9 @@ public class MovingPart
                         }
                         else
                         {
-                              angle1 = Mathf.DeltaAngle(part.localRotation.eulerAngles.z, minAngle);
-                              angle2 = Mathf.DeltaAngle(part.localRotation.eulerAngles.z, maxAngle);
-                              if (axisValue > 0 && isLimited && angle2 < limitCondition && angle2 > -limitCondition)
+                              deltaToMin = Mathf.DeltaAngle(part.localRotation.eulerAngles.z, minAngle);
+                              deltaToMax = Mathf.DeltaAngle(part.localRotation.eulerAngles.z, maxAngle);
+                              if (axisValue > 0 && isLimited && deltaToMax < limitCondition && deltaToMax > -limitCondition)
                               {
                                   if (part.localEulerAngles.z != maxAngle)
                                   {
@@ -181,7 +179,7 @@ public class MovingPart
                                   }
                               }
                               else
-                              if (axisValue < 0 && isLimited && angle1 < limitCondition && angle1 > -limitCondition)
+                              if (axisValue < 0 && isLimited && deltaToMin < limitCondition && deltaToMin > -limitCondition)
                               {
                                   if (part.localEulerAngles.z != minAngle)
                                   {
@@ -229,7 +227,6 @@ public class Piston {
         // Any missing transform logs an error every frame instead of throwing.
         if (part && pos1 && pos2)
         {
-            LineRenderer line = part.GetComponent<LineRenderer>();
             if (updatePistonSize)
             {
                 // Length is the distance between the two ends.
