@@ -139,11 +139,11 @@ public class GUIManager : MonoBehaviour {
 	{
 		if(CarManager.Instance.GetCarByType(CarManager.Instance.currentCarSelected).GetComponent<Skidder_Tigercat>())
 		{
-			ModeSwitcher.gameObject.SetActive(true);
+			ModeSwitcher.SetActive(true);
 		}
 		else
 		{
-			ModeSwitcher.gameObject.SetActive(false);
+			ModeSwitcher.SetActive(false);
 		}
 	}
 
@@ -464,10 +464,10 @@ public class GUIManager : MonoBehaviour {
 		
 		foreach(var scr in screens)
 		{
-			var tmp = scr.isScreen(screen);
-			if(tmp)
+			var screenObject = scr.isScreen(screen);
+			if(screenObject)
 			{
-				tmp.SetActive(true);
+				screenObject.SetActive(true);
 				break;
 			}
 		}
@@ -475,8 +475,7 @@ public class GUIManager : MonoBehaviour {
 
 	public void OnClickSwitchScreen(string screenName)
 	{
-		var tmp = (Screen)System.Enum.Parse(typeof(Screen),screenName);
-		SwitchScreen(tmp);
+		SwitchScreen((Screen)System.Enum.Parse(typeof(Screen),screenName));
 	}
 
 	/// <summary>
@@ -485,9 +484,9 @@ public class GUIManager : MonoBehaviour {
 	/// </summary>
 	public void OnClickSwitch2Screens(string screensToParse)
 	{
-		var tmps = screensToParse.Split('|');
-		var p1 = (Screen)System.Enum.Parse(typeof(Screen),tmps[0]);
-		var p2 =  (Screen)System.Enum.Parse(typeof(Screen),tmps[1]);
+		var screenNames = screensToParse.Split('|');
+		var p1 = (Screen)System.Enum.Parse(typeof(Screen),screenNames[0]);
+		var p2 =  (Screen)System.Enum.Parse(typeof(Screen),screenNames[1]);
 
 		if(currentScreen.Equals(p1))
 		{
@@ -530,10 +529,10 @@ public class GUIManager : MonoBehaviour {
 	{
 		foreach(string x in bladesNames)
 		{
-			var tmp = CarManager.Instance.GetCarByType(CarManager.Instance.currentCarSelected).GetComponent<Skidder_Tigercat>().findBladeParent(x);
-			if(tmp)
+			var bladeParent = CarManager.Instance.GetCarByType(CarManager.Instance.currentCarSelected).GetComponent<Skidder_Tigercat>().findBladeParent(x);
+			if(bladeParent)
 			{
-				Transform[] children = tmp.GetComponentsInChildren<Transform>();
+				Transform[] children = bladeParent.GetComponentsInChildren<Transform>();
 				foreach(var child in children)
 				{
 					if(part.Equals(child))
@@ -562,10 +561,10 @@ public class GUIManager : MonoBehaviour {
 	{
 		foreach(string x in bladesNames)
 		{
-			var tmp = CarManager.Instance.GetCarByType(CarManager.Instance.currentCarSelected).GetComponent<Skidder_Tigercat>().findBladeParent(x);
-			if(tmp)
+			var bladeParent = CarManager.Instance.GetCarByType(CarManager.Instance.currentCarSelected).GetComponent<Skidder_Tigercat>().findBladeParent(x);
+			if(bladeParent)
 			{
-				Transform[] children = tmp.GetComponentsInChildren<Transform>();
+				Transform[] children = bladeParent.GetComponentsInChildren<Transform>();
 				foreach(var child in children)
 				{
 					if(part.Equals(child))

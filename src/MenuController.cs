@@ -6,7 +6,7 @@ public class MenuController : MonoBehaviour {
 
 	public static MenuController instance;
 
-	System.Action _moveToLeft;
+	System.Action _doNothing;
 	public System.Action MoveToLeft;
 	public System.Action MoveToRight;
 
@@ -37,9 +37,9 @@ public class MenuController : MonoBehaviour {
 	/// </summary>
 	void Awake() 
 	{
-		_moveToLeft = () => {};
-		MoveToLeft = _moveToLeft;
-		MoveToRight = _moveToLeft;
+		_doNothing = () => {};
+		MoveToLeft = _doNothing;
+		MoveToRight = _doNothing;
 		 instance = this;
 	}
 
@@ -92,7 +92,7 @@ public class MenuController : MonoBehaviour {
 		}
 		else
 		{
-			levelsMenu.gameObject.SetActive(true);
+			levelsMenu.SetActive(true);
 			StartMenu.SetActive(false);
 		}
 	}
@@ -108,17 +108,17 @@ public class MenuController : MonoBehaviour {
 		levelsMenu.SetActive(true);
 	}
 
-	void SetActiveEarButtons(bool isActive)
+	void SetActiveEarnButtons(bool isActive)
 	{
 		for(int i = 0; i < EarnButtons.Length;i ++)
 		{
 			if(isEarnButtonNeeded)
 			{
-				EarnButtons[i].gameObject.SetActive(isActive);
+				EarnButtons[i].SetActive(isActive);
 			}
 			else
 			{
-				EarnButtons[i].gameObject.SetActive(false);
+				EarnButtons[i].SetActive(false);
 			}
 		}
 	}

@@ -43,7 +43,7 @@ public class UnlockLevels : MonoBehaviour {
 				buttons[i].GetComponent<Button>().interactable = true;
 				// Unlocked buttons have their label text TRACK replaced with MISSION.
 				buttons[i].transform.GetChild(0).GetComponent<Text>().text = buttons[i].transform.GetChild(0).GetComponent<Text>().text.Replace("TRACK","MISSION");
-				buttons[i].transform.GetChild(1).transform.GetChild(0).GetComponent<Image>().color = Color.white;
+				buttons[i].transform.GetChild(1).GetChild(0).GetComponent<Image>().color = Color.white;
 				buttons[i].transform.GetChild(2).gameObject.SetActive(false);
 			}
 			else
