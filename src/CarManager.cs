@@ -103,13 +103,13 @@ public class CarManager : MonoBehaviour
 
 
 
-    public GameObject GetCarByType(CarType car)
+    public GameObject GetCarByType(CarType carType)
     {
-        foreach (Car car1 in cars)
+        foreach (Car car in cars)
         {
-            if (car1.carType.Equals(car))
+            if (car.carType.Equals(carType))
             {
-                return car1.car;
+                return car.car;
             }
         }
         // Returns null when no entry has this type. Callers that chain GetComponent on the result

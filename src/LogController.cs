@@ -45,7 +45,7 @@ public class LogController : MonoBehaviour
     {
         if(logs.Count != 0)
         {
-            foreach (var b in logs)
+            foreach (var log in logs)
             {
                 if(startAmount != 0)
                 {
@@ -54,7 +54,7 @@ public class LogController : MonoBehaviour
                 }
                 else
                 {
-                    b.gameObject.SetActive(false);
+                    log.gameObject.SetActive(false);
                 }
             }
         }
@@ -69,11 +69,11 @@ public class LogController : MonoBehaviour
         // Every LogController receives every placement, so events for other zones are skipped.
         if (logs.Count != 0 && zone == zoneName)
         {
-            foreach (var b in logs)
+            foreach (var log in logs)
             {
-                if (!b.gameObject.activeSelf)
+                if (!log.gameObject.activeSelf)
                 {
-                    b.gameObject.SetActive(true);
+                    log.gameObject.SetActive(true);
 
                     // The delivered log is destroyed only when a hidden slot was found. If every
                     // slot is already shown, it stays in the scene.
